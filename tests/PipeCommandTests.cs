@@ -72,6 +72,7 @@ public class PipeCommandTests
     public void TonePlaysOnType4AndOffMutes()
     {
         server.Plug("4");
+        server.Call(p => p.SetTone("off"));
         server.Call(p => p.SetVolumeLevel("50"));
         Assert.True(server.Call(p => p.SetTone("crystal")));
         var state = server.State();
