@@ -84,8 +84,8 @@ namespace BlyncCommandServer
         // Load Configure Form
         private void Configure_Load(object sender, EventArgs e)
         {
-            // hide main Configure form
-            this.Hide();
+            // hide main Configure form once the show that raised Load has finished
+            this.BeginInvoke(new MethodInvoker(this.Hide));
             // Shown before device setup and the pipe host start, so the tray icon appears even if
             // those steps fail.
             UpdateNotification(0, "Blync Command Server", "Blync Command Server is running on the system tray", System.Windows.Forms.ToolTipIcon.None, "Blync Command Server");

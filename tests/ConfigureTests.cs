@@ -13,6 +13,7 @@ public class ConfigureTests
     [Fact]
     public void StartLeavesTheLightReset()
     {
+        Assert.False(server.StartVisible);
         var state = server.StartState;
         Assert.Equal("4", state["type"]);
         Assert.Equal("off", state["color"]);

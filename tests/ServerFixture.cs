@@ -16,6 +16,7 @@ public class ServerFixture
 {
     public Configure Form;
     public Dictionary<string, string> StartState;
+    public bool StartVisible;
     readonly StringWriter output = new StringWriter();
     string devices = "4";
 
@@ -35,6 +36,7 @@ public class ServerFixture
         ui.Start();
         Assert.True(loaded.WaitOne(30000));
         StartState = State();
+        StartVisible = Ui(() => Form.Visible);
     }
 
     public T Ui<T>(Func<T> f) { return (T)Form.Invoke(f); }
