@@ -23,13 +23,13 @@ namespace BlyncCommandServer
          // Registration needs a window handle, so reading this.Handle here creates the handle
          // before the form is ever shown.
          pNotificationHandleForUSBDevice = UsbNotification.RegisterUsbDeviceNotification(this.Handle, guidUsbDeviceInterface);
-         this.Disposed += new EventHandler(Form1_Disposed);
+         this.Disposed += new EventHandler(BlyncHotPlug_Disposed);
       }
 
       /// <summary>
       /// Unregisters once and zeroes the handle so a second Disposed call does nothing.
       /// </summary>
-      void Form1_Disposed(object sender, EventArgs e)
+      void BlyncHotPlug_Disposed(object sender, EventArgs e)
       {
          // Unregister notification
          if (pNotificationHandleForUSBDevice != IntPtr.Zero)
