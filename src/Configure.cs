@@ -281,11 +281,11 @@ namespace BlyncCommandServer
             this.Close();
         }
 
-        private void notifyIcon1_MouseDoubleClick(object sender, MouseEventArgs e)
+        private void notifyIconSysTray_MouseDoubleClick(object sender, MouseEventArgs e)
         {
         }
 
-        private void notifyIcon1_MouseUp(object sender, MouseEventArgs e)
+        private void notifyIconSysTray_MouseUp(object sender, MouseEventArgs e)
         {
             if (e.Button == MouseButtons.Left)
             {
@@ -737,8 +737,8 @@ namespace BlyncCommandServer
             this.notifyIconSysTray.Icon = ((System.Drawing.Icon)(resources.GetObject("notifyIconSysTray.Icon")));
             this.notifyIconSysTray.Text = "Blync Command Server";
             this.notifyIconSysTray.Visible = true;
-            this.notifyIconSysTray.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.notifyIcon1_MouseDoubleClick);
-            this.notifyIconSysTray.MouseUp += new System.Windows.Forms.MouseEventHandler(this.notifyIcon1_MouseUp);
+            this.notifyIconSysTray.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.notifyIconSysTray_MouseDoubleClick);
+            this.notifyIconSysTray.MouseUp += new System.Windows.Forms.MouseEventHandler(this.notifyIconSysTray_MouseUp);
             // 
             // contextMenuStrip1
             // 
