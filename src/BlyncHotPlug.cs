@@ -52,7 +52,7 @@ namespace BlyncCommandServer
          {
             switch ((int)m.WParam)
             {
-               case UsbNotification.DbcDeviceArrival:
+               case UsbNotification.DbtDeviceArrival:
                         // Gives the newly plugged device time to enumerate before the controller
                         // rescans for it.
                         System.Threading.Thread.Sleep(4000);
@@ -60,7 +60,7 @@ namespace BlyncCommandServer
                         // arriving before that would throw here.
                         oConfigureForm.OnUsbDeviceHotPlug();
                      break;
-               case UsbNotification.DbcDeviceRemoveComplete:
+               case UsbNotification.DbtDeviceRemoveComplete:
                {
                           oConfigureForm.OnUsbDeviceHotUnplug();
                   break;

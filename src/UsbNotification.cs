@@ -9,8 +9,8 @@ namespace BlyncCommandServer
     internal static class UsbNotification
     {
         public const int WmDevicechange = 0x0219;
-        public const int DbcDeviceArrival = 0x8000;
-        public const int DbcDeviceRemoveComplete = 0x8004;
+        public const int DbtDeviceArrival = 0x8000;
+        public const int DbtDeviceRemoveComplete = 0x8004;
         private const int DbtDevtypDeviceinterface = 5;
 
         [StructLayout(LayoutKind.Sequential)]
