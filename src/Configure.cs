@@ -603,15 +603,15 @@ namespace BlyncCommandServer
                     bSuccess = oBlynclightController.StartLightFlash(nSelectedDeviceIndex);
                     if (flashSpeed.Equals("low"))
                     {
-                        bSuccess = oBlynclightController.SelectLightFlashSpeed(nSelectedDeviceIndex, (byte)1);
+                        bSuccess = oBlynclightController.SelectLightFlashSpeed(nSelectedDeviceIndex, 1);
                     }
                     else if (flashSpeed.Equals("medium"))
                     {
-                        bSuccess = oBlynclightController.SelectLightFlashSpeed(nSelectedDeviceIndex, (byte)2);
+                        bSuccess = oBlynclightController.SelectLightFlashSpeed(nSelectedDeviceIndex, 2);
                     }
                     else if (flashSpeed.Equals("high"))
                     {
-                        bSuccess = oBlynclightController.SelectLightFlashSpeed(nSelectedDeviceIndex, (byte)3);
+                        bSuccess = oBlynclightController.SelectLightFlashSpeed(nSelectedDeviceIndex, 3);
                     }
                 }
             }
